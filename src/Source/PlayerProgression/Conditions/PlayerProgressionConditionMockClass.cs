@@ -1,0 +1,7 @@
+namespace ELLEDEX.PlayerProgression.Conditions
+{
+    public class PlayerProgressionConditionMockClass
+    {
+
+    }
+}
