@@ -1,13 +1,10 @@
 using WelroRix.Unity;
 using ELLEDEX.Database;
 using ELLEDEX.Loca;
-using ELLEDEX.SaveData;
 using ELLEDEX.StatTrackingSystem;
 using UnityEngine;
 using Sirenix.OdinInspector;
-using ELLEDEX.SaveData.LocalDataContainer;
 using UnityEngine.AddressableAssets;
-using Sirenix.Utilities;
 using ELLEDEX.ProgressionMilestoneSystem;
 
 namespace ELLEDEX.PlayerProgression

@@ -43,6 +43,22 @@ namespace ELLEDEX.PlayerProgression.Conditions
 
     public class BoolVariableCondition : ProgressionMilestoneDataConditionBase<GenericDataConditionComparers.IsComparer, BoolVariable_SO>
     {
+        protected override bool bGetConditionMetStateInternal(PlayerProgressionConditionMockClass _checkTarget, PlayerProgressionConditionMockClass _checkSource = null)
+        {
+            if (m_eTCompareValue == null)
+                return true;
+
+            switch (m_eTComparer)
+            {
+                case GenericDataConditionComparers.IsComparer.Is:
+                    return m_eTCompareValue.bValue;
+                case GenericDataConditionComparers.IsComparer.Not:
+                    return !m_eTCompareValue.bValue;
+                default:
+                    throw new NotImplementedException();
+            }
+        }
+
         protected override void StartEventListener()
         {
             

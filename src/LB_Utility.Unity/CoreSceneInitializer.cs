@@ -1,0 +1,7 @@
+namespace LB_Utility.Unity
+{
+    /// <summary>The initializer of the gameplay-core scene.</summary>
+    public class CoreSceneInitializer : OrderedInitializer<CoreSceneInitializer>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace LB_Utility.Unity
+{
+    public interface IAssetGuidProvider
+    {
+        string strGuid { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace LB_Utility.Unity
+{
+    public enum LogPrefix
+    {
+        ResourceUI,
+        LogProgression
+    }
+}

@@ -1,0 +1,8 @@
+using ELLEDEX.DataConditions;
+
+namespace ELLEDEX.PlayerProgression.Conditions
+{
+    public interface IProgressionMilestoneDataCondition : IGenericDataCondition<PlayerProgressionConditionMockClass>
+    {
+    }
+}
