@@ -8,6 +8,7 @@ using ELLEDEX.PlayerProgression.Conditions;
 using ELLEDEX.ProgressionMilestoneSystem;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 
 namespace ELLEDEX.Example
 {
@@ -23,17 +24,16 @@ namespace ELLEDEX.Example
                 ("m_liUnlockCondition", Host.ConditionList(Host.Condition<MilestoneUnlockedCondition>(GenericDataConditionComparers.IsComparer.Is, tutorial))));
             ProgressionMilestoneBase_SO feather = Host.CreateMilestone<ProgressionMilestoneBase_SO>("CollectionItem_Feather");
             ProgressionMilestoneBase_SO shell = Host.CreateMilestone<ProgressionMilestoneBase_SO>("CollectionItem_Shell");
-            GameObject tutorialSign = null, veteranDoor = null;
 
             Host.Boot(new[] { tutorial, firstBoss, veteran }, new[] { feather, shell }, () =>
             {
                 Deserializer.AddComponent<UnlockMilestoneOnAwake>(new GameObject("TutorialTrigger"), ("m_arMilestoneToUnlock", new[] { tutorial, feather }));
-                tutorialSign = new GameObject("TutorialSign");
+                GameObject tutorialSign = new GameObject("TutorialSign");
                 Deserializer.AddComponent<MilestoneBasedEnabler>(new GameObject("TutorialSignEnabler"), ("m_arMilestoneBasedEnabledDatas", new[]
                 {
                     Deserializer.Set(new MilestoneBasedEnabledData(), ("m_arRequiredProgressionMilestones", new[] { tutorial }), ("m_arAdditionalObjects", new[] { tutorialSign }), ("m_bEnableIfMilestonesUnlocked", true))
                 }));
-                veteranDoor = new GameObject("VeteranDoor");
+                GameObject veteranDoor = new GameObject("VeteranDoor");
                 Deserializer.AddComponent<ConditionBasedEnabler>(new GameObject("VeteranDoorEnabler"),
                     ("m_conditionList", Host.ConditionList(Host.Condition<MilestoneUnlockedCondition>(GenericDataConditionComparers.IsComparer.Is, veteran))),
                     ("m_arObjectDatas", new[] { Deserializer.Set(new ConditionBasedEnablerData(), ("m_gameObject", veteranDoor)) }));
@@ -50,9 +50,8 @@ namespace ELLEDEX.Example
             foreach (ProgressionMilestoneBase_SO milestone in new[] { tutorial, firstBoss, veteran, feather, shell })
                 Console.WriteLine($"{milestone.name} ({milestone.strGuid}): {(milestone.bIsUnlocked() ? "unlocked" : "locked")}");
             Console.WriteLine($"All collection items unlocked: {ProgressionSaveData.bCheckAllCollectionItemsUnlocked()}");
-            foreach (GameObject gameObject in new[] { tutorialSign, veteranDoor })
+            foreach (GameObject gameObject in SceneManager.GetSceneByName("GameplayCore").GetRootGameObjects())
                 Console.WriteLine($"{gameObject.name} active: {gameObject.activeSelf}");
         }
-
     }
 }

@@ -14,5 +14,7 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded => SceneManager.bIsLoaded(m_strName);
 
         public bool IsValid() => isLoaded;
+
+        public GameObject[] GetRootGameObjects() => SceneManager.GetSceneObjects(m_strName);
     }
 }

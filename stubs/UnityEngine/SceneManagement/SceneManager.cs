@@ -18,6 +18,8 @@ namespace UnityEngine.SceneManagement
 
         internal static bool bIsLoaded(string _strSceneName) => s_dictLoadedScenes.ContainsKey(_strSceneName);
 
+        internal static GameObject[] GetSceneObjects(string _strSceneName) => s_dictLoadedScenes.GetValueOrDefault(_strSceneName)?.ToArray() ?? new GameObject[0];
+
         internal static void AddToLoadingScene(GameObject _gameObject) => s_liLoadingSceneObjects?.Add(_gameObject);
 
         public static void LoadScene(string _strSceneName)
