@@ -44,11 +44,11 @@ namespace ELLEDEX.DataConditions
         public bool bInitializeConditionsEventBased(TTarget _checkTarget, EventBasedConditionsChangedEvent _conditionsChangedCallback)
         {
             m_onConditionsChanged = _conditionsChangedCallback;
-            InitializeConditions(_checkTarget);
 
             if (m_bEventBased)
-                bEnableEventBasedConditionStateChange(_checkTarget);
+                return bEnableEventBasedConditionStateChange(_checkTarget);
 
+            InitializeConditions(_checkTarget);
             return m_bConditionsMet;
         }
 
