@@ -182,13 +182,17 @@ namespace ELLEDEX.Tests
             }
             Deserializer.AddComponent<ConditionBasedEventInvoker>(new GameObject("Invoker"), ("m_arDatas", new[] { Data(true, "met"), Data(false, "not met") }));
             Deserializer.AddComponent<ConditionBasedEventInvoker>(new GameObject("OnceInvoker"), ("m_bOnlyCheckOnAwake", true), ("m_arDatas", new[] { Data(false, "once not met") }));
+            WaitForInitialize waited = new WaitForInitialize();
+            Deserializer.AddComponent<ConditionBasedEventInvoker>(new GameObject("WaitingOnceInvoker"), ("m_bOnlyCheckOnAwake", true),
+                ("m_arDatas", new[] { Deserializer.Set(Data(false, "waited once not met"), ("m_arWaitForInitializers", new IWaitForInitialize[] { waited })) }));
 
             Assert.Empty(liInvoked);
             Boot(a);
+            waited.Initialize();
             a.bAddUnlockable();
             a.bRemoveUnlockable();
 
-            Assert.Equal(new[] { "not met", "once not met", "met", "not met" }, liInvoked);
+            Assert.Equal(new[] { "not met", "once not met", "waited once not met", "met", "not met" }, liInvoked);
         }
     }
 }

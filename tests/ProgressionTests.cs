@@ -226,7 +226,7 @@ namespace ELLEDEX.Tests
             SceneManager.UnloadSceneAsync("GameplayCore");
             Deserializer.AddComponent<UnlockMilestoneOnAwake>(new GameObject("AfterSceneSwitch"), ("m_arMilestoneToUnlock", new[] { c }));
             Assert.Equal(2, liUnlocked.Count);
-            SceneManager.LoadScene("GameplayCore");
+            SceneManager.LoadScene("GameplayCore", LoadSceneMode.Additive);
             Assert.Equal("Milestone_C", liUnlocked.Last());
         }
 
@@ -251,10 +251,11 @@ namespace ELLEDEX.Tests
         public void MilestoneNamesFallBackWhereNothingIsLocalized()
         {
             LocalizedString.AddTableEntry("Milestones", "Boss_Name", "Final Boss");
+            LocalizedString.AddTableEntry("Milestones", "Feather_Name", "");
             ProgressionMilestoneBase_SO localized = Host.CreateMilestone<ProgressionMilestoneBase_SO>("Milestone_Boss", ("m_strName", "Boss"), ("m_strDescription", "Beat the boss"),
                 ("m_localizedName", new LocalizedString("Milestones", "Boss_Name")), ("m_localizedDescription", new LocalizedString("Milestones", "Missing")));
             ProgressionMilestoneBase_SO plain = Host.CreateMilestone<ProgressionMilestoneBase_SO>("CollectionItem_Feather", ("m_strName", "Feather"), ("m_strDescription", "Light"),
-                ("m_localizedDescription", new LocalizedString()));
+                ("m_localizedName", new LocalizedString("Milestones", "Feather_Name")), ("m_localizedDescription", new LocalizedString()));
 
             Assert.Equal(("Boss", "Final Boss", "Beat the boss"), (localized.strUnlockableDisplayName, localized.strGetName(), localized.strGetDescription()));
             Assert.Equal(("Feather", "Feather", "Light"), (plain.strUnlockableDisplayName, plain.strGetName(), plain.strGetDescription()));

@@ -6,7 +6,7 @@ namespace ELLEDEX.SceneManagement
 {
     /// <summary>An Addressables reference to a scene asset, with the scene it loads.</summary>
     [Serializable]
-    public class AssetReferenceSceneAsset : AssetReferenceT<SceneObject>
+    public class AssetReferenceSceneAsset : AssetReference
     {
         [SerializeField]
         private SceneObject m_sceneObject;

@@ -16,7 +16,7 @@ namespace ELLEDEX.SceneManagement
 
         public static void LoadScene(AssetReferenceSceneAsset _scene)
         {
-            SceneManager.LoadScene(_scene.sceneObject);
+            SceneManager.LoadScene(_scene.sceneObject, LoadSceneMode.Additive);
         }
 
         public static void AddPersistentScene(AssetReferenceSceneAsset _scene)

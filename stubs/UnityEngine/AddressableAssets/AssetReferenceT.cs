@@ -1,18 +1,13 @@
-// Stand-in for Addressables' AssetReferenceT<T>: a reference to an asset by its GUID.
+// Stand-in for Addressables' AssetReferenceT<T>: a reference to an engine object asset by its GUID.
 using System;
 
 namespace UnityEngine.AddressableAssets
 {
     [Serializable]
-    public class AssetReferenceT<TObject>
+    public class AssetReferenceT<TObject> : AssetReference where TObject : Object
     {
-        public string AssetGUID { get; }
-
-        public AssetReferenceT(string guid)
+        public AssetReferenceT(string guid) : base(guid)
         {
-            AssetGUID = guid;
         }
-
-        public bool RuntimeKeyIsValid() => Guid.TryParse(AssetGUID, out _);
     }
 }

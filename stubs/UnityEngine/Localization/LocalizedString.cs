@@ -23,6 +23,8 @@ namespace UnityEngine.Localization
             m_strEntry = _strEntry;
         }
 
+        public bool IsEmpty => string.IsNullOrEmpty(m_strTable) || string.IsNullOrEmpty(m_strEntry);
+
         public static void AddTableEntry(string _strTable, string _strEntry, string _strLocalized) => s_dictStringTables[(_strTable, _strEntry)] = _strLocalized;
 
         public string GetLocalizedString() => s_dictStringTables.GetValueOrDefault((m_strTable ?? "", m_strEntry ?? ""));

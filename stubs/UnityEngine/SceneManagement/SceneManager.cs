@@ -1,8 +1,10 @@
 // Stand-in for UnityEngine.SceneManagement.SceneManager: the host registers each scene's content under
 // its name (a builder standing in for the scene asset). Loading builds it (Awake, then Start);
-// unloading destroys its objects (OnDestroy), then completes.
+// unloading destroys its objects (OnDestroy), then completes. Loading in single mode, Unity's default, first
+// unloads every loaded scene.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
@@ -22,8 +24,12 @@ namespace UnityEngine.SceneManagement
 
         internal static void AddToLoadingScene(GameObject _gameObject) => s_liLoadingSceneObjects?.Add(_gameObject);
 
-        public static void LoadScene(string _strSceneName)
+        public static void LoadScene(string _strSceneName, LoadSceneMode _eMode = LoadSceneMode.Single)
         {
+            if (_eMode == LoadSceneMode.Single)
+                foreach (string strLoadedSceneName in s_dictLoadedScenes.Keys.ToList())
+                    UnloadSceneAsync(strLoadedSceneName);
+
             List<GameObject> liOuterSceneObjects = s_liLoadingSceneObjects;
             s_liLoadingSceneObjects = s_dictLoadedScenes[_strSceneName] = new List<GameObject>();
             try

@@ -25,6 +25,7 @@ namespace ELLEDEX.PlayerProgression
 
         private int m_iWaitForInitializers = 0;
         private bool m_bConditionsMet = false;
+        private bool m_bOnlyCheckOnAwake = false;
 
         public void Dispose()
         {
@@ -37,6 +38,7 @@ namespace ELLEDEX.PlayerProgression
 
         internal void Initialize(bool _bOnlyCheckOnAwake = false)
         {
+            m_bOnlyCheckOnAwake = _bOnlyCheckOnAwake;
             if (m_arWaitForInitializers != null && m_arWaitForInitializers.Length > 0)
             {
                 for (var i = 0; i < m_arWaitForInitializers.Length; i++)
@@ -74,7 +76,7 @@ namespace ELLEDEX.PlayerProgression
             m_iWaitForInitializers--;
             if (m_iWaitForInitializers == 0)
             {
-                InitializeObjectStates();
+                InitializeObjectStates(m_bOnlyCheckOnAwake);
             }
         }
 
