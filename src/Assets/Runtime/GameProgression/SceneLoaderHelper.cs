@@ -77,7 +77,7 @@ namespace ELLEDEX.SaveLoad
 
         private bool bSceneValidAndLoaded(SceneObject _sceneObject)
         {
-            Scene scene = SceneManager.GetSceneByName((string)_sceneObject);
+            Scene scene = SceneManager.GetSceneByName(_sceneObject);
 
             return scene.isLoaded && scene.IsValid();
         }
